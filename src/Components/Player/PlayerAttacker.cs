@@ -4,7 +4,6 @@ using Source.Services.AttackModes.Contracts;
 using Source.Services.Input.Contracts;
 using UnityEngine;
 using VContainer;
-using SoundFXManager = SoundFXManager;
 
 namespace Source.Components.Player
 {

@@ -8,7 +8,6 @@ using Source.Services.Physics.Contracts;
 using Source.Services.Random.Contracts;
 using Source.StaticData;
 using UnityEngine;
-using SoundFXManager = SoundFXManager;
 
 namespace Source.Components.Combat.AttackModes
 {

@@ -6,7 +6,6 @@ using Source.Data;
 using Source.Services.Random.Contracts;
 using Source.Services.Spawners.Contracts;
 using Source.StaticData;
-using SoundFXManager = SoundFXManager;
 
 namespace Source.Components.Combat.AttackModes
 {

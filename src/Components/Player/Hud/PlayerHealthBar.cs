@@ -43,12 +43,12 @@ namespace Source.Components.Player.Hud
             // The ReactiveProperty emits its current value on subscribe, so the sprite is set
             // immediately.
             health.Subscribe(OnChangeHealth)
-                .AddTo(ref _subscriptions);
+                .AddTo(_subscriptions);
 
             health
                 .Where(value => value <= 0)
                 .Subscribe(_ => OnDied())
-                .AddTo(ref _subscriptions);
+                .AddTo(_subscriptions);
         }
 
         private void OnChangeHealth(int currentHealth)
