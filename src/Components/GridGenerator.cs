@@ -26,8 +26,10 @@ namespace Source.Components
 
         public GridCell GetClosestCell(Vector2 point)
         {
-            int column = Mathf.RoundToInt(point.x / _canvasSize.x);
-            int row = Mathf.RoundToInt(point.y / _canvasSize.y);
+            // Steps from the first cell's centre; rows run downward, and points past the grid clamp
+            // to the edge cell.
+            int column = Mathf.Clamp(Mathf.RoundToInt((point.x - _grid[0, 0].Position.x) / (_cellSize.x + _spacing.x)), 0, _grid.GetLength(1) - 1);
+            int row = Mathf.Clamp(Mathf.RoundToInt((_grid[0, 0].Position.y - point.y) / (_cellSize.y + _spacing.y)), 0, _grid.GetLength(0) - 1);
 
             return _grid[row, column];
         }

@@ -57,7 +57,7 @@ namespace UnityEngine
 
             // Fields that point inside the copied hierarchy are moved to the copies.
             foreach (var pair in copies)
-                if (pair.Key is Component sourceComponent && !(sourceComponent is Transform))
+                if (pair.Key is Component sourceComponent && sourceComponent.GetType() != typeof(Transform))
                     CopyFields(sourceComponent, (Component)pair.Value, copies);
 
             Vector3 localPosition = position.HasValue && parent != null
