@@ -1,5 +1,4 @@
 using System;
-using System.Numerics;
 using Platformer2DPackage;
 using R3;
 using Source.Components.Combat;
@@ -9,7 +8,6 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
 using Object = UnityEngine.Object;
-using Vector2 = UnityEngine.Vector2;
 
 namespace Source.Tests
 {
@@ -61,7 +59,7 @@ namespace Source.Tests
             Vector2 spawn = player.Position + data.LaserProjectilesSpawnOffset;
             Health ownLayer = Target(spawn + new Vector2(1f, 0f), player.gameObject.layer);
             Health ignored = Target(spawn + new Vector2(2f, 0f),
-                BitOperations.TrailingZeroCount(laser.IgnoreLayerMask.value));
+                System.Numerics.BitOperations.TrailingZeroCount(laser.IgnoreLayerMask.value));
             Health target = Target(spawn + new Vector2(3f, 0f), 8);
 
             string sounds = Game.Output(() => Tap("j"));
