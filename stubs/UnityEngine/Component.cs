@@ -85,16 +85,6 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        /// <summary>
-        /// Keeps the world position, as Unity does by default.
-        /// </summary>
-        public void SetParent(Transform newParent)
-        {
-            Vector3 worldPosition = position;
-            SetParentInternal(newParent);
-            position = worldPosition;
-        }
-
         internal void SetParentInternal(Transform newParent)
         {
             parent?.Children.Remove(this);
@@ -127,7 +117,5 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject =>
-            (T)Activator.CreateInstance(typeof(T), nonPublic: true);
     }
 }

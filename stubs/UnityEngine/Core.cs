@@ -10,7 +10,6 @@ namespace UnityEngine
         /// Every frame of the stand-in's loop lasts 0.02 s, physics steps included.
         /// </summary>
         public static float deltaTime => Engine.FrameDuration;
-        public static float time { get; internal set; }
     }
 
     public static class Screen
@@ -21,9 +20,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("warning: " + message);
-        public static void LogError(object message) => Console.Error.WriteLine("error: " + message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("exception: " + exception);
     }
 

@@ -35,7 +35,6 @@ namespace UnityEngine
                 AsyncWaits?.Invoke();
                 Tweens?.Invoke();
                 Send("LateUpdate");
-                Time.time += FrameDuration;
             }
         }
 
@@ -47,7 +46,6 @@ namespace UnityEngine
             foreach (GameObject gameObject in GameObject.World)
                 gameObject.IsDestroyed = true;
             GameObject.World.Clear();
-            Time.time = 0;
             SceneManager.Clear();
             Physics2D.Clear();
             Resources.Clear();
