@@ -42,6 +42,8 @@ namespace Source.Tests
             Assert.Equal("LaboratoryScene", SceneManager.GetActiveScene().name);
             var player = Object.FindFirstObjectByType<CharacterMovement2D>();
             Assert.Equal(Game.PlayerData.SpawnPosition.x, player.Position.x);
+            // It has fallen for two frames since.
+            Assert.InRange(player.Position.y, Game.PlayerData.SpawnPosition.y - 0.1f, Game.PlayerData.SpawnPosition.y);
             Assert.Same(player.transform, Object.FindFirstObjectByType<CinemachineCamera>().Follow);
             Image hud = Object.FindFirstObjectByType<PlayerHealthBar>().GetComponent<Image>();
             Assert.Same(Game.PlayerData.HealthStates[^1], hud.sprite);
