@@ -7,18 +7,17 @@ namespace UnityEngine.InputSystem
     public enum InputActionType
     {
         Value,
-        Button,
-        PassThrough
+        Button
     }
 
     /// <summary>
     /// Binds only keyboard keys, as "&lt;Keyboard&gt;/KEY". Plain bindings give a float, 1 while any
-    /// of their keys is held; a "2DVector" composite gives a Vector2, each axis -1, 0 or 1.
+    /// of their keys is held; a "2DVector" composite of Left and Right gives a Vector2 whose x is -1, 0 or 1.
     /// </summary>
     public class InputAction
     {
         private const string KeyboardPrefix = "<Keyboard>/";
-        private static readonly string[] CompositeParts = { "Up", "Down", "Left", "Right" };
+        private static readonly string[] CompositeParts = { "Left", "Right" };
 
         private readonly string _name;
         private readonly List<string> _keys = new List<string>();
@@ -32,15 +31,13 @@ namespace UnityEngine.InputSystem
         {
             _name = name;
             if (binding != null)
-                AddBinding(binding);
+                _keys.Add(KeyOf(binding));
         }
 
         public event Action<CallbackContext> performed;
         public event Action<CallbackContext> canceled;
 
         public bool enabled { get; private set; }
-
-        public void AddBinding(string path) => _keys.Add(KeyOf(path));
 
         public CompositeSyntax AddCompositeBinding(string composite)
         {
@@ -95,7 +92,7 @@ namespace UnityEngine.InputSystem
                 if (Keyboard.current.IsHeld(key))
                     pressed = 1f;
             }
-            var direction = new Vector2(Axis("Left", "Right"), Axis("Down", "Up"));
+            var direction = new Vector2(Axis("Left", "Right"), 0f);
             bool changed = pressed != _pressed || direction != _direction;
             _pressed = pressed;
             _direction = direction;

@@ -8,38 +8,29 @@ namespace UnityEngine.Pool
     {
         private readonly Stack<T> _inactive;
         private readonly Func<T> _createFunc;
-        private readonly Action<T> _actionOnGet;
-        private readonly Action<T> _actionOnRelease;
         private readonly Action<T> _actionOnDestroy;
         private readonly bool _collectionCheck;
         private readonly int _maxSize;
 
-        public ObjectPool(Func<T> createFunc, Action<T> actionOnGet = null, Action<T> actionOnRelease = null,
-            Action<T> actionOnDestroy = null, bool collectionCheck = true, int defaultCapacity = 10,
-            int maxSize = 10000)
+        public ObjectPool(Func<T> createFunc, Action<T> actionOnDestroy = null, bool collectionCheck = true,
+            int defaultCapacity = 10, int maxSize = 10000)
         {
             if (maxSize <= 0)
                 throw new ArgumentException("Max Size must be greater than 0", nameof(maxSize));
 
             _createFunc = createFunc ?? throw new ArgumentNullException(nameof(createFunc));
-            _actionOnGet = actionOnGet;
-            _actionOnRelease = actionOnRelease;
             _actionOnDestroy = actionOnDestroy;
             _collectionCheck = collectionCheck;
             _maxSize = maxSize;
             _inactive = new Stack<T>(Math.Max(defaultCapacity, 0));
         }
 
-        private int CountInactive => _inactive.Count;
-
         /// <summary>
         /// Takes the most recently released instance, or creates one when none is left.
         /// </summary>
         public T Get()
         {
-            T element = CountInactive == 0 ? _createFunc() : _inactive.Pop();
-            _actionOnGet?.Invoke(element);
-            return element;
+            return _inactive.Count == 0 ? _createFunc() : _inactive.Pop();
         }
 
         /// <summary>
@@ -51,9 +42,7 @@ namespace UnityEngine.Pool
                 throw new InvalidOperationException(
                     "Trying to release an object that has already been released to the pool.");
 
-            _actionOnRelease?.Invoke(element);
-
-            if (CountInactive < _maxSize)
+            if (_inactive.Count < _maxSize)
                 _inactive.Push(element);
             else
                 _actionOnDestroy?.Invoke(element);

@@ -9,11 +9,6 @@ namespace VContainer
     public interface IObjectResolver : IDisposable
     {
         object Resolve(Type type, object key = null);
-
-        /// <summary>
-        /// Calls every [Inject] method of the instance, private and inherited ones too.
-        /// </summary>
-        void Inject(object instance);
     }
 
     public static class IObjectResolverExtensions
@@ -51,9 +46,6 @@ namespace VContainer
                 throw new VContainerException(
                     $"No registration of {type.FullName}" + (key == null ? "" : $" keyed {key}"));
 
-            if (registration.Lifetime == Lifetime.Transient)
-                return registration.Create(this);
-
             if (_singletons.TryGetValue(registration, out object instance))
                 return instance;
 
@@ -63,6 +55,9 @@ namespace VContainer
             return instance;
         }
 
+        /// <summary>
+        /// Calls every [Inject] method of the instance, private and inherited ones too.
+        /// </summary>
         public void Inject(object instance)
         {
             foreach (MethodInfo method in FindInjectMethods(instance.GetType()))

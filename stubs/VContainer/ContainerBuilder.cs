@@ -5,13 +5,11 @@ using System.Collections.Generic;
 namespace VContainer
 {
     /// <summary>
-    /// Scoped acts as Singleton: the stand-in has no child scopes.
+    /// Every registration is a singleton, the only lifetime the game uses.
     /// </summary>
     public enum Lifetime
     {
-        Transient,
-        Singleton,
-        Scoped
+        Singleton
     }
 
     public interface IContainerBuilder
@@ -36,7 +34,7 @@ namespace VContainer
     {
         public static RegistrationBuilder Register<TInterface, TImplementation>(this IContainerBuilder builder,
             Lifetime lifetime) where TImplementation : TInterface =>
-            builder.Register(new RegistrationBuilder(typeof(TInterface), typeof(TImplementation), lifetime));
+            builder.Register(new RegistrationBuilder(typeof(TInterface), typeof(TImplementation)));
     }
 
     public class VContainerException : Exception
@@ -50,16 +48,14 @@ namespace VContainer
     {
         internal readonly Type ServiceType;
         internal readonly Type ImplementationType;
-        internal readonly Lifetime Lifetime;
         internal readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
         internal object Key;
         internal bool IsEntryPoint;
 
-        internal RegistrationBuilder(Type serviceType, Type implementationType, Lifetime lifetime)
+        internal RegistrationBuilder(Type serviceType, Type implementationType)
         {
             ServiceType = serviceType;
             ImplementationType = implementationType;
-            Lifetime = lifetime;
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace VContainer.Unity
         private readonly Component _prefab;
         private bool _dontDestroyOnLoad;
 
-        internal ComponentRegistrationBuilder(Component prefab, Type type, Lifetime lifetime)
-            : base(type, type, lifetime) =>
+        internal ComponentRegistrationBuilder(Component prefab, Type type)
+            : base(type, type) =>
             _prefab = prefab;
 
         public ComponentRegistrationBuilder DontDestroyOnLoad()
@@ -39,14 +39,14 @@ namespace VContainer.Unity
         /// The owning LifetimeScope resolves it and calls Initialize right after the build.
         /// </summary>
         public static RegistrationBuilder RegisterEntryPoint<T>(this IContainerBuilder builder, Lifetime lifetime) =>
-            builder.Register(new RegistrationBuilder(typeof(T), typeof(T), lifetime) { IsEntryPoint = true });
+            builder.Register(new RegistrationBuilder(typeof(T), typeof(T)) { IsEntryPoint = true });
 
         /// <summary>
         /// The prefab is instantiated, with injection, when the component is first resolved.
         /// </summary>
         public static ComponentRegistrationBuilder RegisterComponentInNewPrefab<T>(this IContainerBuilder builder,
             T prefab, Lifetime lifetime) where T : Component =>
-            builder.Register(new ComponentRegistrationBuilder(prefab, typeof(T), lifetime));
+            builder.Register(new ComponentRegistrationBuilder(prefab, typeof(T)));
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ namespace VContainer.Unity
             UnityEngine.Object.Instantiate(prefab, parent, position, copy =>
             {
                 foreach (Component component in copy.GetComponentsInChildren<Component>())
-                    resolver.Inject(component);
+                    ((Container)resolver).Inject(component);
             });
     }
 }
