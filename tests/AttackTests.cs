@@ -88,6 +88,16 @@ namespace Source.Tests
             Assert.Equal(spawn.x - laser.Speed * (laser.LifeDuration - 2 * Time.deltaTime), shot.transform.position.x, 2);
             Engine.Step(3);
             Assert.False(shot.gameObject.activeSelf);
+
+            // A wall without Health stops the laser too, and it goes back to the pool.
+            Game.Box(spawn + new Vector2(-2f, 0f), new Vector2(0.5f, 0.5f), 6);
+            Tap("j");
+            Engine.Step(Frames(2f / laser.Speed) + 5);
+            Assert.False(shot.gameObject.activeSelf);
+            Assert.Empty(Lasers());
+            Engine.Step(Frames(data.RangeModeData.Cooldown));
+            Tap("j");
+            Assert.Same(shot, Assert.Single(Lasers()));
         }
 
         [Fact]

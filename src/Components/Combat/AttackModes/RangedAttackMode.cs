@@ -62,14 +62,16 @@ namespace Source.Components.Combat.AttackModes
             // after each hit or expiry, so fresh ones are needed on every shot.
             projectile.Hit += (expiredProjectile, other) =>
             {
-                // Damage and despawn happen only for colliders carrying an IDamageable.
-                if (!other.TryGetComponent(out IDamageable damageable))
-                    return;
+                // Only colliders carrying an IDamageable take damage; the laser is despawned on
+                // every hit, as the projectile stops there and can no longer expire.
+                if (other.TryGetComponent(out IDamageable damageable))
+                {
+                    float damage = _randomService.Next(_data.MinDamage, _data.MaxDamage);
 
-                float damage = _randomService.Next(_data.MinDamage, _data.MaxDamage);
+                    damageable.TakeDamage(damage);
+                }
 
-                damageable.TakeDamage(damage);
-                 _spawner.Despawn(expiredProjectile);
+                _spawner.Despawn(expiredProjectile);
             };
 
             projectile.Expired += expiredProjectile =>
