@@ -57,8 +57,8 @@ namespace Source.Components
 
             _grid = new GridCell[rows, columns];
 
-            float startX = canvasRect.xMax - (canvasWidth / 2f) + spacingX + (cellWidth / 2f);
-            Vector2 cellPosition = new Vector2(startX, canvasRect.yMax + (canvasHeight / 2f) - spacingY - (cellHeight / 2f));
+            float startX = canvasRect.center.x - (canvasWidth / 2f) + spacingX + (cellWidth / 2f);
+            Vector2 cellPosition = new Vector2(startX, canvasRect.center.y + (canvasHeight / 2f) - spacingY - (cellHeight / 2f));
 
 
             // Row 0 is the top row, and rows step downward. Within a row, columns run left to

@@ -104,6 +104,7 @@ namespace UnityEngine
         public float yMin => y;
         public float xMax => x + width;
         public float yMax => y + height;
+        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
     }
 
     [Serializable]
