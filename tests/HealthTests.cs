@@ -77,6 +77,9 @@ namespace Source.Tests
             CharacterMovement2D enemy = container.Resolve<IEnemyFactory>().Create(data);
             Assert.Equal(data.SpawnPosition, enemy.Position);
             Assert.Equal("Enemies", enemy.transform.parent.name);
+            // An enemy of its own on the Enemy layer, not a copy of the player.
+            Assert.Equal(8, enemy.gameObject.layer);
+            Assert.Null(enemy.GetComponent<PlayerAttacker>());
             var health = enemy.GetComponent<Health>();
             float value = -1f;
             health.CurrentValue.Subscribe(current => value = current);

@@ -29,7 +29,7 @@ namespace Source.Services.Factories
         /// </summary>
         public CharacterMovement2D Create(EnemyStaticData staticData)
         {
-            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>("Prefabs/Player/Player");
+            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>("Prefabs/Enemies/Enemy");
             // The parent is created on the first call and reused for every later enemy.
             _parent ??= new GameObject("Enemies").transform;
 
