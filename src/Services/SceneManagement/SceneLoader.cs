@@ -33,9 +33,17 @@ namespace Source.Services.SceneManagement
             if (_activeScene.Name == name)
                 return;
 
-            // Name changes only after the load finishes. On cancellation the exception skips the
-            // assignment and the old name stays.
-            await SceneManager.LoadSceneAsync(name).ToUniTask(cancellationToken: cancellationToken);
+            // Name changes once the load finishes. A cancelled await sets it too, because the
+            // engine still finishes that load.
+            try
+            {
+                await SceneManager.LoadSceneAsync(name).ToUniTask(cancellationToken: cancellationToken);
+            }
+            catch (OperationCanceledException)
+            {
+                _activeScene.Name = name;
+                throw;
+            }
                 
             _activeScene.Name = name;
         }

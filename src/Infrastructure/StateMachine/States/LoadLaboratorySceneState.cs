@@ -88,8 +88,9 @@ namespace Source.Infrastructure.StateMachine.States
         
         private async UniTaskVoid LoadScene()
         {
-            _cts = new CancellationTokenSource();
-            var token = _cts.Token;
+            // Kept locally: a re-entry may replace _cts before this run unwinds.
+            CancellationTokenSource cts = _cts = new CancellationTokenSource();
+            var token = cts.Token;
 
             // Cancellation from Exit ends the load quietly. Other exceptions still escape the
             // UniTaskVoid.
@@ -104,9 +105,11 @@ namespace Source.Infrastructure.StateMachine.States
             }
             finally
             {
-                // Cleared so a later Exit does not cancel a disposed source.
-                _cts.Dispose();
-                _cts = null;
+                // Cleared so a later Exit does not cancel a disposed source; a newer run's source
+                // stays.
+                cts.Dispose();
+                if (_cts == cts)
+                    _cts = null;
             }
         }
 

@@ -41,11 +41,12 @@ namespace Source.Infrastructure.StateMachine.States
 
         private async UniTaskVoid LoadScene()
         {
-            _cts = new CancellationTokenSource();
+            // Kept locally: a re-entry may replace _cts before this run unwinds.
+            CancellationTokenSource cts = _cts = new CancellationTokenSource();
             
             try
             {
-                await _sceneLoader.LoadAsync("MainMenu", _cts.Token);
+                await _sceneLoader.LoadAsync("MainMenu", cts.Token);
                 
                 // Runs only after a load that was not cancelled.
                 InitializeWorld();
@@ -56,9 +57,11 @@ namespace Source.Infrastructure.StateMachine.States
             }
             finally
             {
-                // Cleared so a later Exit does not cancel a disposed source.
-                _cts.Dispose();
-                _cts = null;
+                // Cleared so a later Exit does not cancel a disposed source; a newer run's source
+                // stays.
+                cts.Dispose();
+                if (_cts == cts)
+                    _cts = null;
             }
         }
 
