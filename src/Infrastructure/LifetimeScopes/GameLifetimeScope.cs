@@ -64,7 +64,7 @@ namespace Source.Infrastructure.LifetimeScopes
             builder.Register<IMainMenuFactory, MainMenuFactory>(Lifetime.Singleton);
             builder.Register<IPlayerFactory, PlayerFactory>(Lifetime.Singleton);
             // Keyed by MovementModulesSet.Player. GameStateMachine resolves it with the same key.
-            builder.Register<IPlayerMovementModulesBuilder, PlayerPlayerMovementModulesBuilder>(Lifetime.Singleton)
+            builder.Register<IPlayerMovementModulesBuilder, PlayerMovementModulesBuilder>(Lifetime.Singleton)
                 .Keyed(MovementModulesSet.Player);
             // Singletons here mean the states and factories share one instance of each service for
             // the whole game.

@@ -30,7 +30,7 @@ namespace Source.Infrastructure.StateMachine.States
         private readonly Curtain _curtain;
         private readonly ISceneLoader _sceneLoader;
         private readonly IAssetsProvider _assetsProvider;
-        private readonly IPlayerMovementModulesBuilder _playerPlayerMovementModulesBuilder;
+        private readonly IPlayerMovementModulesBuilder _playerMovementModulesBuilder;
         private readonly IMovementModulesDirector _movementModulesDirector;
         private readonly ICameraFactory _cameraFactory;
         private readonly IUiFactory _uiFactory;
@@ -61,7 +61,7 @@ namespace Source.Infrastructure.StateMachine.States
             _curtain = curtain ?? throw new ArgumentNullException(nameof(curtain));
             _sceneLoader = sceneLoader ?? throw new ArgumentNullException(nameof(sceneLoader));
             _assetsProvider = assetsProvider ?? throw new ArgumentNullException(nameof(assetsProvider));
-            _playerPlayerMovementModulesBuilder = playerMovementModulesBuilder ?? throw new ArgumentNullException(nameof(playerMovementModulesBuilder));
+            _playerMovementModulesBuilder = playerMovementModulesBuilder ?? throw new ArgumentNullException(nameof(playerMovementModulesBuilder));
             _movementModulesDirector = movementModulesDirector ?? throw new ArgumentNullException(nameof(movementModulesDirector));
             _cameraFactory = cameraFactory ?? throw new ArgumentNullException(nameof(cameraFactory));
             _uiFactory = uiFactory ?? throw new ArgumentNullException(nameof(uiFactory));
@@ -129,9 +129,9 @@ namespace Source.Infrastructure.StateMachine.States
             
             // Builder setup, then director construction, then GetResult. The player exists only
             // after the director has run.
-            _playerPlayerMovementModulesBuilder.Initialize(playerStaticData);
+            _playerMovementModulesBuilder.Initialize(playerStaticData);
             _movementModulesDirector.Construct();
-            var player = _playerPlayerMovementModulesBuilder.GetResult();
+            var player = _playerMovementModulesBuilder.GetResult();
             var characterTransform = player.GetComponent<CharacterTransform>();
 
             // The order of this array is the order the attack modes service receives.

@@ -14,7 +14,7 @@ namespace Source.Services.Factories.Movement
     /// Adds movement modules to a player it creates itself. Initialize must run before any Build
     /// call, since they all use _player and _playerStaticData.
     /// </summary>
-    public class PlayerPlayerMovementModulesBuilder : IPlayerMovementModulesBuilder
+    public class PlayerMovementModulesBuilder : IPlayerMovementModulesBuilder
     {
         private readonly IInputService _inputService;
         private readonly IPlayerFactory _playerFactory;
@@ -22,7 +22,7 @@ namespace Source.Services.Factories.Movement
         private CharacterMovement2D _player;
 
         [UsedImplicitlyAttribute]
-        public PlayerPlayerMovementModulesBuilder(IInputService inputService, IPlayerFactory playerFactory)
+        public PlayerMovementModulesBuilder(IInputService inputService, IPlayerFactory playerFactory)
         {
             _inputService = inputService ?? throw new ArgumentNullException(nameof(inputService));
             _playerFactory = playerFactory ?? throw new ArgumentNullException(nameof(playerFactory));
