@@ -25,7 +25,7 @@ namespace Source.Services.AssetsManagement
             // Loads every EnemyStaticData under Resources/StaticData. Two assets with the same
             // Type make ToDictionary throw.
             _map = _assetsProvider
-                .LoadAll<EnemyStaticData>("StaticData/")
+                .LoadAll<EnemyStaticData>(StaticDataPaths.Enemy)
                 .ToDictionary(key => key.Type, value => value);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using JetBrains.Annotations;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using Unity.Cinemachine;
@@ -26,7 +27,7 @@ namespace Source.Services.Factories
 
         public void Create(Transform player)
         {
-            GameObject prefab = _assetsProvider.Load<GameObject>("Prefabs/Player/PlayerCamera");
+            GameObject prefab = _assetsProvider.Load<GameObject>(PrefabsPaths.PlayerCamera);
             CinemachineCamera camera = _objectResolver
                 .Instantiate(prefab)
                 .GetComponentInChildren<CinemachineCamera>();

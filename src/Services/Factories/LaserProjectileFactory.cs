@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Source.Components.Combat;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using Source.Data;
@@ -28,7 +29,7 @@ namespace Source.Services.Factories
 
         public LaserProjectile Create(LaserProjectileData projectileData)
         {
-            LaserProjectile prefab = _assetsProvider.Load<LaserProjectile>("Prefabs/Combat/LaserProjectile");
+            LaserProjectile prefab = _assetsProvider.Load<LaserProjectile>(PrefabsPaths.LaserProjectile);
             // All projectiles share one "Projectiles" parent, created on the first call.
             _projectilesParent ??= new GameObject("Projectiles").transform;
 

@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Source.Components.Ui;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using UnityEngine;
@@ -27,7 +28,7 @@ namespace Source.Services.Factories
         /// </summary>
         public void Create()
         {
-            GameObject prefab = _assetsProvider.Load<GameObject>("Prefabs/UI/MainMenu");
+            GameObject prefab = _assetsProvider.Load<GameObject>(PrefabsPaths.MainMenu);
             StartGameButton button = _objectResolver
                 .Instantiate(prefab)
                 .GetComponentInChildren<StartGameButton>();

@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using Platformer2DPackage;
 using Source.Components.Player;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using Source.StaticData;
@@ -25,7 +26,7 @@ namespace Source.Services.Factories
 
         public CharacterMovement2D Create(PlayerStaticData staticData)
         {
-            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>("Prefabs/Player/Player");
+            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>(PrefabsPaths.Player);
             // A null parent puts the player at the scene root, unlike enemies, which share a
             // parent.
             CharacterMovement2D player = _objectResolver.Instantiate(prefab, staticData.SpawnPosition, Quaternion.identity, null);

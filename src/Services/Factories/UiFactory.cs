@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using Source.Components.Player;
 using Source.Components.Player.Hud;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using Source.StaticData;
@@ -29,7 +30,7 @@ namespace Source.Services.Factories
         /// </summary>
         public Canvas CreateUiRoot()
         {
-            GameObject prefab = _assetsProvider.Load<GameObject>("Prefabs/UI/UiRoot");
+            GameObject prefab = _assetsProvider.Load<GameObject>(PrefabsPaths.UiRoot);
             return _objectResolver
                 .Instantiate(prefab)
                 .GetComponentInChildren<Canvas>();
@@ -41,7 +42,7 @@ namespace Source.Services.Factories
         /// </summary>
         public void CreateHud(Canvas canvas, PlayerHealth playerHealth, PlayerStaticData playerStaticData, HudStaticData hudStaticData)
         {
-            GameObject prefab = _assetsProvider.Load<GameObject>("Prefabs/UI/Hud");
+            GameObject prefab = _assetsProvider.Load<GameObject>(PrefabsPaths.Hud);
             PlayerHealthBar bar = _objectResolver
                 .Instantiate(prefab, canvas.transform)
                 .GetComponentInChildren<PlayerHealthBar>();

@@ -13,6 +13,7 @@ using Source.Services.AttackModes.Contracts;
 using Source.Services.Factories.Contracts;
 using Source.Services.Factories.Movement.Contracts;
 using Source.Services.Physics.Contracts;
+using Source.Services.SceneManagement.Constants;
 using Source.Services.SceneManagement.Contracts;
 using Source.Services.Spawners.Contracts;
 using Source.StaticData;
@@ -96,7 +97,7 @@ namespace Source.Infrastructure.StateMachine.States
             // UniTaskVoid.
             try
             {
-                await _sceneLoader.LoadAsync("LaboratoryScene", token);
+                await _sceneLoader.LoadAsync(SceneNames.Laboratory, token);
                 await InitializeWorldAsync(token);
             }
             catch (OperationCanceledException)
@@ -119,9 +120,9 @@ namespace Source.Infrastructure.StateMachine.States
         /// </summary>
         private async UniTask InitializeWorldAsync(CancellationToken cancellationToken)
         {
-            var playerStaticData = _assetsProvider.Load<PlayerStaticData>("StaticData/PlayerStaticData");
-            var hudStaticData = _assetsProvider.Load<HudStaticData>("StaticData/HudStaticData");
-            var laserProjectileSpawnerStaticData = _assetsProvider.Load<LaserProjectileSpawnerStaticData>("StaticData/LaserProjectileSpawnerStaticData");
+            var playerStaticData = _assetsProvider.Load<PlayerStaticData>(StaticDataPaths.Player);
+            var hudStaticData = _assetsProvider.Load<HudStaticData>(StaticDataPaths.Hud);
+            var laserProjectileSpawnerStaticData = _assetsProvider.Load<LaserProjectileSpawnerStaticData>(StaticDataPaths.LaserProjectileSpawner);
             
             // Must be set up before attack modes and projectiles that rely on it are created.
             _overlapCheckService.Initialize(playerStaticData.MaxTargetsPerAttack);

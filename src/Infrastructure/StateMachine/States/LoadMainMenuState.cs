@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using Source.Components.Ui;
 using Source.Infrastructure.StateMachine.States.Contracts;
 using Source.Services.Factories.Contracts;
+using Source.Services.SceneManagement.Constants;
 using Source.Services.SceneManagement.Contracts;
 
 namespace Source.Infrastructure.StateMachine.States
@@ -46,7 +47,7 @@ namespace Source.Infrastructure.StateMachine.States
             
             try
             {
-                await _sceneLoader.LoadAsync("MainMenu", cts.Token);
+                await _sceneLoader.LoadAsync(SceneNames.MainMenu, cts.Token);
                 
                 // Runs only after a load that was not cancelled.
                 InitializeWorld();
