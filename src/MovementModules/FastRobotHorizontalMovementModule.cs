@@ -1,6 +1,7 @@
 using System;
 using Platformer2DPackage;
 using Platformer2DPackage.Contracts;
+using Source.Components.Constants;
 using Source.MovementModules.Contracts;
 using Source.Data;
 using UnityEngine;
@@ -35,7 +36,7 @@ namespace Source.MovementModules
             var deceleration = _movementData.Deceleration;
             var currentSpeed = movement2D.Velocity.x;
             var horizontalInput = 0f;
-            var isInputActive = Mathf.Abs(horizontalInput) > 0.01f;
+            var isInputActive = Mathf.Abs(horizontalInput) > CharacterConstants.VelocityThreshold;
             var isGrounded = _collisionCheck.IsGrounded;
             var currentSpeedNotExceedingMaxSpeed = Mathf.Abs(currentSpeed) <= maxSpeed;
 

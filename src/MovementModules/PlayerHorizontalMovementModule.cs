@@ -1,6 +1,7 @@
 using System;
 using Platformer2DPackage;
 using Platformer2DPackage.Contracts;
+using Source.Components.Constants;
 using Source.MovementModules.Contracts;
 using Source.Data;
 using Source.Services.Input.Contracts;
@@ -37,7 +38,7 @@ namespace Source.MovementModules
             var horizontalInput = _inputService.GetHorizontalInput();
             // Stick values within 0.01 of zero count as no input, so they brake instead of
             // accelerating.
-            var isInputActive = Mathf.Abs(horizontalInput) > 0.01f;
+            var isInputActive = Mathf.Abs(horizontalInput) > CharacterConstants.VelocityThreshold;
             var isGrounded = _collisionCheck.IsGrounded;
             // Sampled before acceleration. A speed already above MaxSpeed, for example from an
             // outside push, is never clamped back here. It only decays.

@@ -1,4 +1,5 @@
 using System;
+using Source.Components.Constants;
 using Source.Services.Input.Contracts;
 using UnityEngine;
 using VContainer;
@@ -25,7 +26,7 @@ namespace Source.Components.Character
 
             // Near-zero input keeps the last facing, so releasing the stick does not turn the
             // character.
-            if (Mathf.Abs(horizontalInput) < 0.01f)
+            if (Mathf.Abs(horizontalInput) < CharacterConstants.VelocityThreshold)
                 return;
 
             bool isFacingRight = horizontalInput > 0;
