@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Source.Services.AssetsManagement
 {
-    [UsedImplicitlyAttribute]
+    [UsedImplicitly]
     public class AssetsProvider : IAssetsProvider
     {
         /// <summary>

@@ -14,7 +14,7 @@ namespace Source.Services.AssetsManagement
         private readonly IAssetsProvider _assetsProvider;
         private Dictionary<MonsterType, EnemyStaticData> _map;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public EnemyStaticDataService(IAssetsProvider assetsProvider)
         {
             _assetsProvider = assetsProvider ?? throw new ArgumentNullException(nameof(assetsProvider));

@@ -5,7 +5,7 @@ using Source.Services.AttackModes.Contracts;
 
 namespace Source.Services.AttackModes
 {
-    [UsedImplicitlyAttribute]
+    [UsedImplicitly]
     public class AttackModesService : IAttackModesService
     {
         private IAttackMode[] _attackModes;

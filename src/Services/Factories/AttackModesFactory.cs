@@ -21,7 +21,7 @@ namespace Source.Services.Factories
         private readonly IOverlapCheckService _overlapCheckService;
         private readonly ILaserProjectileSpawner _laserProjectileSpawner;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public AttackModesFactory(
             IRandomService randomService,
             IOverlapCheckService overlapCheckService,

@@ -18,7 +18,7 @@ namespace Source.Services.Factories
         private readonly IObjectResolver _objectResolver;
         private readonly IAssetsProvider _assetsProvider;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public CameraFactory(IObjectResolver objectResolver)
         {
             _objectResolver = objectResolver ?? throw new ArgumentNullException(nameof(objectResolver));

@@ -17,7 +17,7 @@ namespace Source.Services.Factories
         private readonly IAssetsProvider _assetsProvider;
         private Transform _parent;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public EnemyFactory(IObjectResolver objectResolver)
         {
             _objectResolver = objectResolver ?? throw new ArgumentNullException(nameof(objectResolver));

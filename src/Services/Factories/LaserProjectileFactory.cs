@@ -20,7 +20,7 @@ namespace Source.Services.Factories
         private readonly IAssetsProvider _assetsProvider;
         private Transform _projectilesParent;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public LaserProjectileFactory(IObjectResolver objectResolver)
         {
             _objectResolver = objectResolver ?? throw new ArgumentNullException(nameof(objectResolver));

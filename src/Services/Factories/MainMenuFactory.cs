@@ -15,7 +15,7 @@ namespace Source.Services.Factories
         private readonly IObjectResolver _objectResolver;
         private readonly IAssetsProvider _assetsProvider;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public MainMenuFactory(IObjectResolver objectResolver)
         {
             _objectResolver = objectResolver ?? throw new ArgumentNullException(nameof(objectResolver));

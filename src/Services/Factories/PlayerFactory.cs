@@ -17,7 +17,7 @@ namespace Source.Services.Factories
         private readonly IObjectResolver _objectResolver;
         private readonly IAssetsProvider _assetsProvider;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public PlayerFactory(IObjectResolver objectResolver)
         {
             _objectResolver = objectResolver ?? throw new ArgumentNullException(nameof(objectResolver));

@@ -13,7 +13,7 @@ namespace Source.Services.Input
     {
         private readonly InputSystemActions _actions;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public InputService() => _actions = new InputSystemActions();
 
         public event Action JumpRequested;

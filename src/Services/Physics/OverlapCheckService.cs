@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Source.Services.Physics
 {
-    [UsedImplicitlyAttribute]
+    [UsedImplicitly]
     public class OverlapCheckService : IOverlapCheckService
     {
         private Collider2D[] _colliders;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Source.Services.Random
 {
-    [UsedImplicitlyAttribute]
+    [UsedImplicitly]
     public class UnityRandomService : IRandomService
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace Source.Services.SceneManagement
         /// </summary>
         public string Name { get; set; }        
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public ActiveScene(string name)
         {
             if (string.IsNullOrEmpty(name))

@@ -12,7 +12,7 @@ namespace Source.Services.SceneManagement
     {
         private readonly IActiveScene _activeScene;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public SceneLoader(IActiveScene activeScene)
         {
             _activeScene = activeScene ?? throw new ArgumentNullException(nameof(activeScene));

@@ -10,7 +10,7 @@ namespace Source.Services.Factories.Movement
     {
         private readonly IPlayerMovementModulesBuilder _playerMovementModulesBuilder;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public MovementModulesDirector([Key(MovementModulesSet.Player)] IPlayerMovementModulesBuilder playerMovementModulesBuilder)
         {
             _playerMovementModulesBuilder = playerMovementModulesBuilder ?? throw new ArgumentNullException(nameof(playerMovementModulesBuilder));

@@ -21,7 +21,7 @@ namespace Source.Services.Factories.Movement
         private PlayerStaticData _playerStaticData;
         private CharacterMovement2D _player;
 
-        [UsedImplicitlyAttribute]
+        [UsedImplicitly]
         public PlayerMovementModulesBuilder(IInputService inputService, IPlayerFactory playerFactory)
         {
             _inputService = inputService ?? throw new ArgumentNullException(nameof(inputService));
