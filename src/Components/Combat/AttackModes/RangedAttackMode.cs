@@ -60,7 +60,7 @@ namespace Source.Components.Combat.AttackModes
 
             // Handlers are attached before Launch so no hit is missed. The projectile clears them
             // after each hit or expiry, so fresh ones are needed on every shot.
-            projectile.Hit += (expiredProjectile, other) =>
+            projectile.Hit += (hitProjectile, other) =>
             {
                 // Only colliders carrying an IDamageable take damage; the laser is despawned on
                 // every hit, as the projectile stops there and can no longer expire.
@@ -71,7 +71,7 @@ namespace Source.Components.Combat.AttackModes
                     damageable.TakeDamage(damage);
                 }
 
-                _spawner.Despawn(expiredProjectile);
+                _spawner.Despawn(hitProjectile);
             };
 
             projectile.Expired += expiredProjectile =>
