@@ -94,9 +94,7 @@ namespace Source.Components
 
             // Blends the two ratios geometrically by the match weight. For example, 1280x720
             // against a 1920x1080 reference with match 0.5 gives 0.667^0.5 * 0.667^0.5 = 0.667.
-            float scaleFactor = Mathf.Pow(widthRatio, 1f - match) * Mathf.Pow(heightRatio, match);
-
-            return scaleFactor;
+            return Mathf.Pow(widthRatio, 1f - match) * Mathf.Pow(heightRatio, match);
         }
     }
 }

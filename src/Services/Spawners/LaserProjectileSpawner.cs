@@ -29,15 +29,13 @@ namespace Source.Services.Spawners
             if (staticData == null)
                 throw new ArgumentNullException(nameof(staticData));
 
-            int defaultCapacity = staticData.DefaultCapacity;
-
             // With collectionCheck on, releasing a projectile twice throws. Releases past MaxSize
             // are destroyed through actionOnDestroy.
             _pool = new ObjectPool<LaserProjectile>(
                 createFunc: () => _laserProjectileFactory.Create(staticData.ProjectileData),
                 actionOnDestroy: projectile => UnityEngine.Object.Destroy(projectile.gameObject),
                 collectionCheck: true,
-                defaultCapacity: defaultCapacity,
+                defaultCapacity: staticData.DefaultCapacity,
                 maxSize: staticData.MaxSize);
         }
 
