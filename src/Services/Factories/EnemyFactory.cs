@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using Platformer2DPackage;
 using Source.Components.Combat;
+using Source.Services.AssetsManagement.Constants;
 using Source.Services.AssetsManagement.Contracts;
 using Source.Services.Factories.Contracts;
 using Source.StaticData;
@@ -29,7 +30,7 @@ namespace Source.Services.Factories
         /// </summary>
         public CharacterMovement2D Create(EnemyStaticData staticData)
         {
-            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>("Prefabs/Enemies/Enemy");
+            CharacterMovement2D prefab = _assetsProvider.Load<CharacterMovement2D>(PrefabsPaths.Enemy);
             // The parent is created on the first call and reused for every later enemy.
             _parent ??= new GameObject("Enemies").transform;
 

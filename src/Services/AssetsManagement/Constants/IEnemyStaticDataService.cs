@@ -30,6 +30,7 @@ namespace Source.Services.AssetsManagement.Constants
         public const string SettingsMenu = "Prefabs/UI/SettingsMenu";
         public const string GameOverScreen = "Prefabs/UI/GameOverScreen";
         public const string LaserProjectile = "Prefabs/Combat/LaserProjectile";
+        public const string Enemy = "Prefabs/Enemies/Enemy";
     }
 
     public static class StaticDataPaths
